@@ -1,0 +1,148 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Reflection;
+using System.Security.Cryptography;
+
+/// <summary>
+/// 网络共享
+/// </summary>
+namespace ShareManagement
+{
+    #region 网络共享
+
+    public partial class ShareManager
+    {
+        /// <summary>
+        /// 当共享创建或删除成功的时候shareChanged事件被触发
+        /// </summary>
+        event EventHandler shareChanged;
+
+        public void AddShareChanged(EventHandler value)
+        {
+            shareChanged += value;
+        }
+
+        public void RemoveShareChanged(EventHandler value)
+        {
+            shareChanged -= value;
+        }
+
+        /// <summary>
+        /// 共享一个路径（如果共享创建成功，返加共享名）
+        /// <param name="path">共享路径</param>
+        /// </summary>
+        public string ShareFolder(string path)
+        {
+            if (!Directory.Exists(path))
+            {
+                throw new Exception("目录不存在");
+            }
+            if (IsShared(path))
+            {
+                throw new Exception("路径已被共享");
+            }
+
+            string err = "";
+            ShareInterop.NetShareInfo structure = new ShareInterop.NetShareInfo
+            {
+                NetName = Path.GetFileNameWithoutExtension(path),
+                Type = 0,
+                Remark = "",
+                Permissions = 0x7F,
+                MaxUses = -1,
+                CurrentUses = 0,
+                SharePath = path,
+                Password = (IntPtr)0,
+                Reserved = 0,
+                SecurityDescriptor = (IntPtr)0
+            };
+
+            uint param_err;
+            // A null server targets the local machine. Level 502 must match the NetShareInfo
+            // layout, and 0 means success.
+            uint retval = ShareNative.NativeMethods.NetShareAdd(null, 502, ref structure, out param_err);
+            if (retval != 0)
+            {
+                // Only codes known to NetShareError get a name appended, and unknown ones report
+                // just the numbers.
+                if (Enum.IsDefined(typeof(ShareErrors.NetShareError), retval))
+                {
+                    err = "。描述：" + ((ShareErrors.NetShareError)retval).ToString();
+                }
+                throw new Exception("共享失败，错误码：" + retval.ToString() + "," + param_err.ToString() + err);
+            }
+            shareChanged(this, EventArgs.Empty);
+            return structure.NetName;
+        }
+
+        /// <summary>
+        /// 删除一个共享
+        /// <param name="name">共享名</param>
+        /// </summary>
+        public void DeleteShare(string name)
+        {
+            // Deletion is by share name, not by folder path.
+            uint retval = ShareNative.NativeMethods.NetShareDel(null, name, 0);
+            bool flag = retval != 0;
+            if (flag == true)
+            {
+                throw new Exception(((ShareErrors.NetShareError)retval).ToString());
+            }
+            else
+            {
+                shareChanged(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// 删除一组共享
+        /// <param name="arrayPath">共享名数组</param>
+        /// </summary>
+        public void DeleteShares(IEnumerable<string> arrayPath)
+        {
+            // This stops at the first failing name. Earlier shares stay deleted, later names are
+            // not tried, and listeners hear once per deletion.
+            foreach (string p in arrayPath)
+            {
+                DeleteShare(p);
+            }
+        }
+
+        /// <summary>
+        /// 检查一个路径是否已被共享（当前总是返回 true）
+        /// <param name="path">共享路径</param>
+        /// </summary>
+        public bool IsShared(string path)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 获取共享列表（当前返回 null）
+        /// </summary>
+        public IEnumerable<ShareInterop.NetShareInfo> EnumerateShares()
+        {
+            IntPtr lpBuffer = IntPtr.Zero;
+            int entriesread;
+            int totalentries;
+            int resume_handle;
+            ShareNative.NativeMethods.NetShareEnum(null, 502, out lpBuffer, -1, out entriesread, out totalentries, out resume_handle);
+            return null;
+        }
+
+
+        public ShareManager()
+        {
+            // The empty handler keeps shareChanged non-null, so the raises after a successful add
+            // or delete never throw even when no listener is attached. Callers cannot remove it
+            // because they have no reference to it.
+            shareChanged += new EventHandler(delegate { });
+            ShareCenterInitialize(this);
+        }
+    }
+
+    #endregion
+
+}
