@@ -141,6 +141,8 @@ namespace ShareManagement
             shareChanged += new EventHandler(delegate { });
             ShareCenterInitialize(this);
         }
+
+        partial void ShareCenterInitialize(ShareManager manager);
     }
 
     #endregion
