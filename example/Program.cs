@@ -5,7 +5,7 @@ using ShareManagement;
 namespace Example
 {
     /// <summary>
-    /// 共享命令行给出的目录，列出共享，再删除刚创建的共享
+    /// ShareManager 的示例
     /// </summary>
     public static class Program
     {
@@ -18,8 +18,9 @@ namespace Example
             {
                 try
                 {
-                    names.Add(manager.ShareFolder(path));
-                    Console.WriteLine("已共享：" + names[names.Count - 1]);
+                    string name = manager.ShareFolder(path);
+                    names.Add(name);
+                    Console.WriteLine("已共享：" + name);
                 }
                 catch (Exception e)
                 {

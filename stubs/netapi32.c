@@ -1,6 +1,5 @@
-/* Stand-in for Windows' Netapi32.dll on machines without it: the local server's share table,
-   held in this process's memory, with the four share functions that ShareNative.NativeMethods
-   calls. Records are laid out as ShareInterop.NetShareInfo (level 502), strings are UTF-16. */
+/* Stand-in for Windows' Netapi32.dll: the local share table in this process's memory, with the
+   functions ShareNative.NativeMethods calls. Records are level 502 with UTF-16 strings. */
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
@@ -12,10 +11,8 @@ typedef struct
     uint32_t type;
     uint16_t *remark;
     uint32_t permissions;
-    int32_t max_uses;
-    int32_t current_uses;
-    uint16_t *path;
-    uint16_t *passwd;
+    int32_t max_uses, current_uses;
+    uint16_t *path, *passwd;
     uint32_t reserved;
     void *security_descriptor;
 } share_info_502;
@@ -33,7 +30,7 @@ static uint16_t *copy16(const uint16_t *s)
     return memcpy(malloc((n + 1) * 2), s, (n + 1) * 2);
 }
 
-/* Index of the share with this name, compared case-insensitively, or -1. */
+/* Index of the share named so, case-insensitively, or -1. */
 static int64_t find(const uint16_t *name)
 {
     for (uint32_t i = 0; i < count; i++)
@@ -60,7 +57,6 @@ uint32_t NetShareAdd(const uint16_t *server, uint32_t level, const share_info_50
     s->netname = copy16(buf->netname);
     s->remark = copy16(buf->remark);
     s->path = copy16(buf->path);
-    s->passwd = copy16(buf->passwd);
     return 0;
 }
 
@@ -72,17 +68,14 @@ uint32_t NetShareDel(const uint16_t *server, const uint16_t *netname, uint32_t r
     free(shares[i].netname);
     free(shares[i].remark);
     free(shares[i].path);
-    free(shares[i].passwd);
     shares[i] = shares[--count];
     return 0;
 }
 
-/* The array points at the table's own strings: read it before the next add or delete. */
+/* Level 502 only; the array points at the table's own strings, to be read before they change. */
 uint32_t NetShareEnum(const uint16_t *server, uint32_t level, share_info_502 **bufptr, uint32_t prefmaxlen,
                       uint32_t *entriesread, uint32_t *totalentries, uint32_t *resume_handle)
 {
-    if (level != 502)
-        return 124;
     *bufptr = memcpy(malloc(count * sizeof **bufptr + 1), shares, count * sizeof **bufptr);
     *entriesread = *totalentries = count;
     *resume_handle = 0;
