@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Security.Cryptography;
+using System.Runtime.InteropServices;
 
 /// <summary>
 /// 网络共享
@@ -111,16 +112,23 @@ namespace ShareManagement
         }
 
         /// <summary>
-        /// 检查一个路径是否已被共享（当前总是返回 true）
+        /// 检查一个路径是否已被共享
         /// <param name="path">共享路径</param>
         /// </summary>
         public bool IsShared(string path)
         {
-            return true;
+            foreach (ShareInterop.NetShareInfo share in EnumerateShares())
+            {
+                if (string.Equals(share.Path, path, StringComparison.OrdinalIgnoreCase))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
-        /// 获取共享列表（当前返回 null）
+        /// 获取共享列表
         /// </summary>
         public IEnumerable<ShareInterop.NetShareInfo> EnumerateShares()
         {
@@ -129,7 +137,14 @@ namespace ShareManagement
             int totalentries;
             int resume_handle;
             ShareNative.NativeMethods.NetShareEnum(null, 502, out lpBuffer, -1, out entriesread, out totalentries, out resume_handle);
-            return null;
+            List<ShareInterop.NetShareInfo> shares = new List<ShareInterop.NetShareInfo>();
+            int size = Marshal.SizeOf(typeof(ShareInterop.NetShareInfo));
+            for (int i = 0; i < entriesread; i++)
+            {
+                shares.Add((ShareInterop.NetShareInfo)Marshal.PtrToStructure(lpBuffer + i * size, typeof(ShareInterop.NetShareInfo)));
+            }
+            ShareNative.NativeMethods.NetApiBufferFree(lpBuffer);
+            return shares;
         }
 
 
