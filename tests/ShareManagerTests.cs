@@ -24,7 +24,7 @@ namespace ShareManagement.Tests
         [Fact]
         public void ShareFolderSharesPathAndTellsListeners()
         {
-            string name = NewName();
+            string name = NewName() + ".d";
             string path = NewFolder(name);
             int heard = 0;
             EventHandler listener = delegate { heard++; };

@@ -48,7 +48,7 @@ namespace ShareManagement
             string err = "";
             ShareInterop.NetShareInfo structure = new ShareInterop.NetShareInfo
             {
-                NetName = Path.GetFileNameWithoutExtension(path),
+                NetName = new DirectoryInfo(path).Name,
                 Type = 0,
                 Remark = "",
                 Permissions = 0x7F,
