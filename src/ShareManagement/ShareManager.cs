@@ -55,9 +55,9 @@ namespace ShareManagement
                 MaxUses = -1,
                 CurrentUses = 0,
                 SharePath = path,
-                Password = (IntPtr)0,
+                Password = IntPtr.Zero,
                 Reserved = 0,
-                SecurityDescriptor = (IntPtr)0
+                SecurityDescriptor = IntPtr.Zero
             };
 
             uint param_err;
@@ -86,8 +86,7 @@ namespace ShareManagement
         {
             // Deletion is by share name, not by folder path.
             uint retval = ShareNative.NativeMethods.NetShareDel(null, name, 0);
-            bool flag = retval != 0;
-            if (flag == true)
+            if (retval != 0)
             {
                 throw new Exception(((ShareErrors.NetShareError)retval).ToString());
             }
