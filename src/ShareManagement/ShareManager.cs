@@ -46,7 +46,7 @@ namespace ShareManagement
             }
 
             string err = "";
-            ShareInterop.NetShareInfo structure = new ShareInterop.NetShareInfo
+            ShareInterop.NetShareInfo share = new ShareInterop.NetShareInfo
             {
                 NetName = new DirectoryInfo(path).Name,
                 Type = 0,
@@ -63,7 +63,7 @@ namespace ShareManagement
             uint param_err;
             // A null server targets the local machine. Level 502 must match the NetShareInfo
             // layout, and 0 means success.
-            uint retval = ShareNative.NativeMethods.NetShareAdd(null, 502, ref structure, out param_err);
+            uint retval = ShareNative.NativeMethods.NetShareAdd(null, 502, ref share, out param_err);
             if (retval != 0)
             {
                 // Only codes known to NetShareError get a name appended, and unknown ones report
@@ -75,7 +75,7 @@ namespace ShareManagement
                 throw new Exception("共享失败，错误码：" + retval.ToString() + "," + param_err.ToString() + err);
             }
             shareChanged(this, EventArgs.Empty);
-            return structure.NetName;
+            return share.NetName;
         }
 
         /// <summary>
@@ -98,15 +98,15 @@ namespace ShareManagement
 
         /// <summary>
         /// 删除一组共享
-        /// <param name="arrayPath">共享名数组</param>
+        /// <param name="names">共享名数组</param>
         /// </summary>
-        public void DeleteShares(IEnumerable<string> arrayPath)
+        public void DeleteShares(IEnumerable<string> names)
         {
             // This stops at the first failing name. Earlier shares stay deleted, later names are
             // not tried, and listeners hear once per deletion.
-            foreach (string p in arrayPath)
+            foreach (string name in names)
             {
-                DeleteShare(p);
+                DeleteShare(name);
             }
         }
 
